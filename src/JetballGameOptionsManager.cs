@@ -25,7 +25,7 @@ public class JetballGameOptionsManager : MonoBehaviour {
 	public UIToggle proModeToggle;
 	public GameObject loadingScreen;
 	public GameObject adManager;
-	public MyAdManager adManagerScript;
+	public JetmaniaAdManager adManagerScript;
 	public GameObject adManagerPrefab;
 	public GameType currentGameType;
 

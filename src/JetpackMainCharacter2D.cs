@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class JetpackMainCharacter2D : MonoBehaviour {
+
+	public bool isCPU;
+}
