@@ -64,6 +64,16 @@ public class JetballGameOptionsManager : MonoBehaviour {
 		currentGameSpeed = (JetballRulesManager.GameSpeed)PlayerPrefs.GetInt("Game Speed");
 		currentWeather = (JetballRulesManager.Weather)PlayerPrefs.GetInt("Weather");
 		teamSize = PlayerPrefs.GetInt("Team Size");
+		if (PlayerPrefs.GetInt("ScoreboardOn") == 1)
+		{
+			isScoreboardOn = true;
+			lblScoreboard.text = "ON";
+		}
+		else
+		{
+			isScoreboardOn = false;
+			lblScoreboard.text = "OFF";
+		}
 
 		// Must run before the music lookup so this object survives the move into the match scene.
 		DontDestroyOnLoad(this.gameObject);

@@ -152,6 +152,7 @@ public class JetballRulesManager : MonoBehaviour {
 			currentGameSpeed = gameOptionsManager.currentGameSpeed;
 			currentWeather = gameOptionsManager.currentWeather;
 			teamSize = gameOptionsManager.teamSize;
+			scoreboardGameObject.SetActive(gameOptionsManager.isScoreboardOn);
 		}
 
 		interfaceController.ProMode = proMode;
@@ -247,7 +248,11 @@ public class JetballRulesManager : MonoBehaviour {
 
 	public void SetupTeamSize()
 	{
-
+		for (int i = 0; i < player1Players.Length; i++)
+		{
+			player1Players[i].SetActive(i < teamSize);
+			player2Players[i].SetActive(i < teamSize);
+		}
 	}
 
 	public void SetupWeather()

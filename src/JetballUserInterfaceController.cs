@@ -58,6 +58,9 @@ public class JetballUserInterfaceController : MonoBehaviour {
 
 	public void HideHUD()
 	{
+		simpleHUD.SetActive(false);
+		proHUD1Player.SetActive(false);
+		proHUD2Player.SetActive(false);
 	}
 
 	public void LoadPauseMenu()
