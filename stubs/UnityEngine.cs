@@ -192,7 +192,8 @@ namespace UnityEngine
 
 		public static void Frame (float seconds)
 		{
-			foreach (MonoBehaviour behaviour in Behaviours(false))
+			// What a Start instantiates starts in the same frame.
+			while (Behaviours(false).FirstOrDefault() is MonoBehaviour behaviour)
 			{
 				behaviour.started = true;
 				behaviour.Call("Start");
