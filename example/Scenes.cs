@@ -56,10 +56,6 @@ public static class Scenes {
 		return panel;
 	}
 
-	static Text Label (string name) {
-		return Add<Text>(name);
-	}
-
 	static GameObject Prefab (string name) {
 		GameObject prefab = Engine.Prefab(name);
 		prefab.tag = name;
@@ -98,27 +94,27 @@ public static class Scenes {
 		ui.proHUD1Player = Panel("Pro HUD 1 Player", true);
 		ui.proHUD2Player = Panel("Pro HUD 2 Player", true);
 		ui.introHUD = Panel("Intro HUD", true);
-		ui.lblConditions = Label("Conditions");
-		ui.lblStartTitle = Label("Start Title");
+		ui.lblConditions = Add<Text>("Conditions");
+		ui.lblStartTitle = Add<Text>("Start Title");
 		ui.goalPanel = Panel("Goal Panel", false);
 		ui.goalBanner = Add<Image>("Goal Banner").gameObject;
-		ui.lblGoal = Label("Goal");
+		ui.lblGoal = Add<Text>("Goal");
 		ui.lblGoal.text = "GOAL!";
 		ui.gameOverPanel = Panel("Game Over Panel", false);
 		ui.gameOverBanner = Add<Image>("Game Over Banner").gameObject;
-		ui.lblGameOver = Label("Game Over");
+		ui.lblGameOver = Add<Text>("Game Over");
 		ui.pauseMenu = Panel("Pause Menu", false);
 		ui.loadingPanel = Panel("Loading Panel", false);
 
 		Scoreboard scoreboard = Add<Scoreboard>("Scoreboard");
-		scoreboard.lblWeather = Label("Weather");
-		scoreboard.lblGravity = Label("Gravity");
-		scoreboard.lblSpeed = Label("Speed");
-		scoreboard.lblPlayer1 = Label("Player 1");
-		scoreboard.lblPlayer2 = Label("Player 2");
-		scoreboard.lblPlayer1Score = Label("Player 1 Score");
-		scoreboard.lblPlayer2Score = Label("Player 2 Score");
-		scoreboard.lblTimeLeft = Label("Time Left");
+		scoreboard.lblWeather = Add<Text>("Weather");
+		scoreboard.lblGravity = Add<Text>("Gravity");
+		scoreboard.lblSpeed = Add<Text>("Speed");
+		scoreboard.lblPlayer1 = Add<Text>("Player 1");
+		scoreboard.lblPlayer2 = Add<Text>("Player 2");
+		scoreboard.lblPlayer1Score = Add<Text>("Player 1 Score");
+		scoreboard.lblPlayer2Score = Add<Text>("Player 2 Score");
+		scoreboard.lblTimeLeft = Add<Text>("Time Left");
 
 		WeatherManager weather = Add<WeatherManager>("Weather Manager");
 		weather.rain = Panel("Rain", false);
@@ -148,8 +144,8 @@ public static class Scenes {
 		rules.btnReplay2 = Panel("Replay 2", false);
 		rules.player2SimpleModeButton = Panel("Player 2 Simple Mode Button", true);
 		rules.outOfBoundsPanel = Panel("Out Of Bounds Panel", false);
-		rules.lblRedScore = Label("Red Score");
-		rules.lblBlueScore = Label("Blue Score");
+		rules.lblRedScore = Add<Text>("Red Score");
+		rules.lblBlueScore = Add<Text>("Blue Score");
 		rules.scoreboardGameObject = scoreboard.gameObject;
 	}
 

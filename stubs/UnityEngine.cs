@@ -187,7 +187,7 @@ namespace UnityEngine
 		static IEnumerable<MonoBehaviour> Behaviours (bool started)
 		{
 			return game.ToList().SelectMany(g => g.components.ToList()).OfType<MonoBehaviour>()
-				.Where(b => b.gameObject.activeSelf && !b.gameObject.destroyed && b.started == started);
+				.Where(b => b.gameObject.activeSelf && b.started == started);
 		}
 
 		public static void Frame (float seconds)
