@@ -420,7 +420,8 @@ public class JetballRulesManager : MonoBehaviour {
 		scoreManager.player2Score = 0;
 		// The options object is destroyed so the title scene creates a fresh one, but musicOn is
 		// still readable in the same frame because destruction is deferred.
-		Destroy(gameOptionsManager.gameObject);
+		if(gameOptionsManager)
+			Destroy(gameOptionsManager.gameObject);
 		GameObject musicManager = GameObject.FindGameObjectWithTag("Music Manager");
 		if(musicManager)
 		{
@@ -438,7 +439,8 @@ public class JetballRulesManager : MonoBehaviour {
 		// Delayed so the last moments are still in the recording.
 		Invoke("StopRecording", 1.5f);
 		currentState = GameState.Draw;
-		gameOptionsManager.ChooseRandomBallPossesion();
+		if(gameOptionsManager)
+			gameOptionsManager.ChooseRandomBallPossesion();
 		interfaceController.goalBanner.GetComponent<UnityEngine.UI.Image>().color = Color.white;
 		interfaceController.lblGoal.text = "Draw";
 		interfaceController.goalPanel.SetActive(true);
