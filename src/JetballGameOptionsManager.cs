@@ -50,11 +50,9 @@ public class JetballGameOptionsManager : MonoBehaviour {
 		// option on next launch.
 		if (PlayerPrefs.GetInt("First Load") != 6)
 		{
-			PlayerPrefs.SetInt("Gravity", 0);
-			PlayerPrefs.SetInt("Game Speed", 0);
-			// Weather is stored as the enum's integer, so 3 is Weather.Ran and 0 for gravity and
-			// speed is each enum's Normal.
-			PlayerPrefs.SetInt("Weather",3);
+			PlayerPrefs.SetInt("Gravity", (int) JetballRulesManager.Gravity.Normal);
+			PlayerPrefs.SetInt("Game Speed", (int) JetballRulesManager.GameSpeed.Normal);
+			PlayerPrefs.SetInt("Weather", (int) JetballRulesManager.Weather.Ran);
 			PlayerPrefs.SetInt("Team Size", 2);
 			PlayerPrefs.SetInt("First Load", 6);
 		}
