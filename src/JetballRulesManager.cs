@@ -45,7 +45,7 @@ public class JetballRulesManager : MonoBehaviour {
 
 
 	/// <summary>
-	/// Slow sits after Turbo, so Random.Range(0,4) in SetupGameSpeed picks from all four real
+	/// Slow sits after Turbo, so Random.Range up to Ran in SetupGameSpeed picks from all four real
 	/// speeds and never Ran.
 	/// </summary>
 	public enum GameSpeed
@@ -259,8 +259,8 @@ public class JetballRulesManager : MonoBehaviour {
 	{
 		if(currentWeather == Weather.Ran)
 		{
-			// Upper bound 3 is exclusive, giving Dry, Rain or Snow.
-			currentWeather = (Weather)UnityEngine.Random.Range(0,3);
+			// The upper bound is exclusive, giving Dry, Rain or Snow.
+			currentWeather = (Weather)UnityEngine.Random.Range(0,(int)Weather.Ran);
 			
 		}
 
@@ -286,7 +286,7 @@ public class JetballRulesManager : MonoBehaviour {
 
 		if(currentGameSpeed == GameSpeed.Ran)
 		{
-			currentGameSpeed = (GameSpeed)UnityEngine.Random.Range(0,4);
+			currentGameSpeed = (GameSpeed)UnityEngine.Random.Range(0,(int)GameSpeed.Ran);
 		}
 		
 		if (currentGameSpeed == GameSpeed.Normal)
@@ -317,7 +317,7 @@ public class JetballRulesManager : MonoBehaviour {
 	{
 		if(currentGravity == Gravity.Ran)
 		{
-			currentGravity = (Gravity)UnityEngine.Random.Range(0,3);
+			currentGravity = (Gravity)UnityEngine.Random.Range(0,(int)Gravity.Ran);
 		}
 
 		if (currentGravity == Gravity.Normal)
