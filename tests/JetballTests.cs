@@ -6,12 +6,12 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One job a test, played through the example's scenes and commands from an empty game. The stand-in's
+/// Jetball's features, played through the example's scenes and commands from an empty game. The stand-in's
 /// state is static, so the tests stay in this one class, which xunit runs in sequence.
 /// </summary>
-public class JobTests {
+public class JetballTests {
 
-	public JobTests () {
+	public JetballTests () {
 		Engine.Reset();
 		Scenes.Start();
 	}
